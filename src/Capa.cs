@@ -193,5 +193,22 @@ namespace RedNeuronal
                 Error[i] = sum * Valor[i] * (1 - Valor[i]);
             }
         }
+
+        public void AjustaPesos() //Corrige los pesos entre esta capa y la padre segun el error de cada neurona; Tiene que haber una capa padre
+        {
+            int i, j;
+            i = j = 0;
+
+            for (i = 0; i < NNeuronas; i++)
+            {
+                for (j = 0; j < NNeuronasP; j++)
+                {
+                    CambioPesos[i, j] = LearningRate * Error[i] * Padre.Valor[j];
+                    Pesos[i, j] = Pesos[i, j] + CambioPesos[i, j];
+                }
+                // La entrada del bias es Bias[i], asi que su peso se corrige igual.
+                PesoBias[i] = PesoBias[i] + (LearningRate * Error[i] * Bias[i]);
+            }
+        }
     }
 }
