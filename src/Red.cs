@@ -39,6 +39,10 @@ namespace RedNeuronal
 
             Oculta.InicializaPesos();
             Salida.InicializaPesos();
+
+            // Solo se corrigen los pesos de la oculta y la salida; 0.5 es la mitad del rango.
+            Oculta.ProporcionAprendizaje = 0.5;
+            Salida.ProporcionAprendizaje = 0.5;
         }
 
         //Introduce un valor en la capa de entrada

@@ -66,6 +66,24 @@ namespace RedNeuronal
         }
 
         [Fact]
+        public void BackPropagateBajaElError()
+        {
+            Red red = new Red();
+            red.Inicializa(2, 3, 2);
+            red.ColocaEntrada(0, 1);
+            red.ColocaSalidaDeseada(0, 1);
+            red.FeedForward();
+            double antes = red.CalculaError();
+
+            for (int i = 0; i < 200; i++)
+            {
+                red.BackPropagate();
+                red.FeedForward();
+            }
+            Assert.True(red.CalculaError() < antes / 2);
+        }
+
+        [Fact]
         public void IndiceFueraDeLaCapaSeIgnoraOLeeCero()
         {
             Red red = new Red();
