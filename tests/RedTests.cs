@@ -17,8 +17,6 @@ namespace RedNeuronal
             {
                 Application.Idle -= salir;
                 ventana = (Form1)Application.OpenForms[0];
-                Assert.Equal("Archivo", ventana.Menu.MenuItems[0].Text);
-                Assert.Equal("Aplicacion", ventana.Menu.MenuItems[1].Text);
                 ventana.Menu.MenuItems[0].MenuItems[0].PerformClick();
                 cerrada = ventana.IsDisposed;
                 if (!cerrada) Application.ExitThread(); // sin esto la prueba no terminaria
@@ -27,6 +25,8 @@ namespace RedNeuronal
             typeof(Form1).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 
             Assert.True(cerrada);
+            Assert.Equal("Archivo", ventana.Menu.MenuItems[0].Text);
+            Assert.Equal("Aplicacion", ventana.Menu.MenuItems[1].Text);
             // Load armo una red 4-3-3 y la calculo: la salida 2 ya no es 0 y no hay salida 3.
             Red cerebro = (Red)typeof(Form1).GetField("cerebro", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ventana);
             Assert.InRange(cerebro.ObtenSalida(2), 1e-9, 1 - 1e-9);
