@@ -23,6 +23,7 @@ namespace RedNeuronal
         Capa Hija;      //Puntero a la capa hija
         bool HayPadre;  //true si hay capa padre (todas menos la de entrada)
         bool HayHija;   //true si hay capa hija (todas menos la de salida)
+        static Random Aleatorio = new Random(); //Un solo generador para todas las capas, asi no comparten semilla
 
         public Capa()  //Constructor: No hay capa hija ni padre, no hay neuronas (se crean al llamar InicializaCapa)
         {
@@ -121,7 +122,7 @@ namespace RedNeuronal
 
         public void InicializaPesos() //Ponemos los pesos entre las neuronas de esta capa y la padre a un números aleatorios entre -1, y 1
         {
-            Random r = new Random();
+            Random r = Aleatorio;
             int i, j;
             i = j = 0;
 
