@@ -49,7 +49,7 @@ namespace RedNeuronal
         }
 
         //Indica cuantas neuronas hay en la capa padre
-        public int CantidadneuronasPadre
+        public int CantidadNeuronasPadre
         {
             get { return NNeuronasP; }
             set { NNeuronasP = value; }

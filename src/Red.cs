@@ -22,10 +22,10 @@ namespace RedNeuronal
 
             Oculta.CantidadNeuronas = nOculta;
             Oculta.CantidadNeuronasHija = nSalida;
-            Oculta.CantidadneuronasPadre = nEntrada;
+            Oculta.CantidadNeuronasPadre = nEntrada;
 
             Salida.CantidadNeuronas = nSalida;
-            Salida.CantidadneuronasPadre = nOculta;
+            Salida.CantidadNeuronasPadre = nOculta;
 
             Entrada.ColocaHija(Oculta);
             Oculta.ColocaPadre(Entrada);
