@@ -122,7 +122,6 @@ namespace RedNeuronal
 
         public void InicializaPesos() //Ponemos los pesos entre las neuronas de esta capa y la padre a un números aleatorios entre -1, y 1
         {
-            Random r = Aleatorio;
             int i, j;
             i = j = 0;
 
@@ -131,11 +130,11 @@ namespace RedNeuronal
             for (i = 0; i < NNeuronas; i++)
             {
                 for (j = 0; j < NNeuronasP; j++)
-                    Pesos[i, j] = r.NextDouble() - r.NextDouble();
+                    Pesos[i, j] = Aleatorio.NextDouble() - Aleatorio.NextDouble();
             }
 
             for (i = 0; i < NNeuronas; i++)
-                PesoBias[i] = r.NextDouble() - r.NextDouble();
+                PesoBias[i] = Aleatorio.NextDouble() - Aleatorio.NextDouble();
         }
 
         public void CalculaNeuronas() //Calcula los valores de las neuronas de esta capa a partir del valor de las neuronas de la capa anterior (padre)
